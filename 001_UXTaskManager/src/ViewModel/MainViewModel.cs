@@ -54,6 +54,7 @@ namespace UXTaskManager.ViewModel
             _eventAggregator = (EventAggregator)ServiceLocator.Instance.GetService(typeof(IEventAggregator));
 
             TaskManager = new TaskManagerViewModel(_eventAggregator);
+            _eventAggregator.GetEvent<TaskEvent>().Subscribe(OnTaskEventPublished);
         }
 
         #region MainView
@@ -70,6 +71,7 @@ namespace UXTaskManager.ViewModel
         {
             if (TaskManager.TryGetTaskById(id, out TaskViewModel tm))
             {
+                tm.IsPopupOpen = true;
             }
         }
         #endregion

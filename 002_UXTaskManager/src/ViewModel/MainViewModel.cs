@@ -94,6 +94,7 @@ namespace UXTaskManager.ViewModel
 
             // Task manager
             TaskManager = new TaskManagerViewModel(_eventAggregator);
+            _eventAggregator.GetEvent<TaskEvent>().Subscribe(OnTaskEventPublished);
         }
 
         /// <summary>
@@ -118,7 +119,7 @@ namespace UXTaskManager.ViewModel
             // An unknown id returns quietly, so a late event for a removed task does nothing.
             if (!TaskManager.TryGetTaskById(id, out taskViewModel))
                 return;
-            
+            taskViewModel.IsPopupOpen = true;
         }
 
         #region StartSimpleTask
@@ -140,7 +141,7 @@ namespace UXTaskManager.ViewModel
                                       };
 
             // Action after the task is done
-            Action ok = () =>
+            Action<System.Threading.Tasks.Task<object>> ok = res =>
                             {
                                 // Assigning Text raises PropertyChanged, so this should run where
                                 // the bound view can take the change.
@@ -178,7 +179,7 @@ namespace UXTaskManager.ViewModel
                                       };
 
             // Action after the task is done
-            Action ok = () =>
+            Action<System.Threading.Tasks.Task<object>> ok = res =>
                             {
                                 Text = "Ok";
                             };
@@ -223,7 +224,7 @@ namespace UXTaskManager.ViewModel
                                       };
 
             // Action after the task is done
-            Action ok = () =>
+            Action<System.Threading.Tasks.Task<object>> ok = res =>
                             {
                                 Text = "Ok";
                             };
