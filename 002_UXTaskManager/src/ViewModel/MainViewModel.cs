@@ -89,8 +89,7 @@ namespace UXTaskManager.ViewModel
         public MainViewModel()
         {
             // Services
-            var eventAggregator = (EventAggregator)ServiceLocator.Instance.GetService(typeof(IEventAggregator));
-            _eventAggregator = eventAggregator;
+            _eventAggregator = (EventAggregator)ServiceLocator.Instance.GetService(typeof(IEventAggregator));
 
             // Task manager
             TaskManager = new TaskManagerViewModel(_eventAggregator);
@@ -104,8 +103,7 @@ namespace UXTaskManager.ViewModel
         {
             if (args == null) return;
 
-            var type = args.Type;
-            switch (type)
+            switch (args.Type)
             {
                 case TaskEventArgsType.TaskEnded:
                     ShowPopup(args.TaskId);
