@@ -14,8 +14,7 @@ namespace UXTaskManager
 
             // The view model is built here rather than in XAML, so the service locator and task
             // manager come into being when the window opens.
-            var mainViewModel = new MainViewModel();
-            this.DataContext = mainViewModel;
+            DataContext = new MainViewModel();
         }
     }
 }

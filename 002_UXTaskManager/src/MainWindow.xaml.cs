@@ -12,11 +12,9 @@ namespace UXTaskManager
         {
             InitializeComponent();
 
-            // Init the test model
-            var testModel = new MainViewModel();
             // The view model is created here, so its constructor runs on the UI thread and binds
             // to this window.
-            DataContext = testModel;
+            DataContext = new MainViewModel();
         }
     }
 }
